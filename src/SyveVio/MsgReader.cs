@@ -1,7 +1,6 @@
 namespace SyveVio
 {
     using System.Collections.Generic;
-    using System.ComponentModel;
     using System.IO;
     using System.Linq;
     using System;
@@ -19,7 +18,7 @@ namespace SyveVio
             List<MSG> msgs = new List<MSG>();
             MSG lastmsg = null;
             MemoryStream ms = new MemoryStream();
-            int lastLineNumber = 0;
+            int lineNumber = 0;
             // FileShare.ReadWrite lets a file that another process is still writing be opened; the
             // copy into memory gives a fixed snapshot to read.
             using (FileStream file = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
@@ -39,7 +38,7 @@ namespace SyveVio
                 bool hasDate = false;
                 bool hasSameTime = false;
                 DateTime parsedDate = new DateTime();
-                lastLineNumber++;
+                lineNumber++;
                 // Only lines longer than 25 characters are checked for a date; shorter ones always
                 // count as continuation lines.
                 if (line.Length > 25)
@@ -64,7 +63,7 @@ namespace SyveVio
                 {
                     // ID is the file name plus the 1-based line number, e.g. "app.log12", unique
                     // within one file.
-                    string unique = $"{Path.GetFileName(fileName)}{lastLineNumber}";
+                    string unique = $"{Path.GetFileName(fileName)}{lineNumber}";
                     if (!hasSameTime)
                     {
                         lastmsg = parseFirstLine(line, fileName, parsedDate, unique);
@@ -123,9 +122,7 @@ namespace SyveVio
             string thread = "";
             string klasse = "";
             MSG msg = new MSG(false);
-            string logData = line.Substring(0, 23);
-
-            int i = 27;
+            int i;
             int startAt = 24;
             //sucht Category
             i = line.IndexOf(" ", startAt);
