@@ -22,11 +22,9 @@ namespace SyveVio
             else
             {
                 // declare and intialize textreader
-                StringBuilder outer = new StringBuilder(serializedString);
-                StringReader sr = new StringReader(outer.ToString());
+                StringReader sr = new StringReader(serializedString);
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
-                object deserializedObj = serializer.Deserialize(sr);
-                return (T)deserializedObj;
+                return (T)serializer.Deserialize(sr);
             }
         }
 
@@ -43,11 +41,9 @@ namespace SyveVio
             else
             {
                 // declare and intialize textreader
-                StringBuilder outer = new StringBuilder(serializedString);
-                StringReader sr = new StringReader(outer.ToString());
+                StringReader sr = new StringReader(serializedString);
                 XmlSerializer serializer = new XmlSerializer(typeof(T));
-                object deserializedObj = serializer.Deserialize(sr);
-                return (T)deserializedObj;
+                return (T)serializer.Deserialize(sr);
             }
         }
 
